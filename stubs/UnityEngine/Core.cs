@@ -120,6 +120,12 @@ namespace UnityEngine
             return c;
         }
 
+        public Component AddComponent(Type componentType)
+        {
+            var add = typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(componentType);
+            return (Component)add.Invoke(this, null);
+        }
+
         public Component GetComponent(Type type)
         {
             foreach (Component c in components)
@@ -375,7 +381,8 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, remaining = time, frame = Engine.frame });
         }
 
-        /// <summary>Calls a message method (private too) by name, as Unity does, if the class has one.</summary>
+        /// <summary>Calls a message method (private too) by name, as Unity does, if the class has one.
+        /// An exception is logged and the frame goes on, as in Unity.</summary>
         internal object SendMessageTo(string method, params object[] args)
         {
             for (Type t = GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -390,7 +397,8 @@ namespace UnityEngine
                     }
                     catch (System.Reflection.TargetInvocationException e)
                     {
-                        System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                        Engine.Report(e.InnerException);
+                        return null;
                     }
                 }
             }

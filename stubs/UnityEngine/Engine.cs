@@ -32,8 +32,17 @@ namespace UnityEngine
         /// <summary>The name of the loaded scene.</summary>
         public static string SceneName { get; private set; }
 
+        /// <summary>Every exception a script threw in this run, logged as Unity's console would.</summary>
+        public static readonly List<Exception> errors = new List<Exception>();
+
+        public static void Report(Exception e)
+        {
+            errors.Add(e);
+            Console.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+        }
+
         /// <summary>Set by Application.Quit.</summary>
-        public static bool QuitRequested { get; internal set; }
+        public static bool QuitRequested { get; set; }
 
         public static void RegisterScene(string name, Action builder) { builders[name] = builder; }
 
@@ -235,7 +244,17 @@ namespace UnityEngine
                 c.done = true;
                 return;
             }
-            if (!c.routine.MoveNext())
+            bool more;
+            try
+            {
+                more = c.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Report(e);
+                more = false;
+            }
+            if (!more)
             {
                 c.done = true;
                 return;
