@@ -17,6 +17,9 @@ public class Host
 
     static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
 
+    /// <summary>The game's static fields as the app starts them, taken at the first run.</summary>
+    static Dictionary<FieldInfo, object> initialStatics;
+
     /// <summary>A new run: fresh saved data, input and engine time, and the game's statics as the
     /// app starts them; then the first scene.</summary>
     public Host()
@@ -30,23 +33,23 @@ public class Host
         AndroidJavaObject.startedIntents.Clear();
         Engine.errors.Clear();
         Engine.QuitRequested = false;
-        foreach (Type t in typeof(GameHandler).Assembly.GetTypes().Concat(new[] { typeof(DroneController.Physics.DroneMovementScript) }))
+        if (initialStatics == null)
         {
-            if (t.IsGenericTypeDefinition)
+            initialStatics = new Dictionary<FieldInfo, object>();
+            foreach (Type t in typeof(GameHandler).Assembly.GetTypes().Concat(new[] { typeof(DroneController.Physics.DroneMovementScript) }))
             {
-                continue;
-            }
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (!f.IsLiteral && !f.IsInitOnly)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                    if (!f.IsLiteral && !f.IsInitOnly && !t.IsGenericTypeDefinition)
+                    {
+                        initialStatics[f] = f.GetValue(null);
+                    }
                 }
             }
-            if (t.TypeInitializer != null)
-            {
-                t.TypeInitializer.Invoke(null, null);
-            }
+        }
+        foreach (KeyValuePair<FieldInfo, object> f in initialStatics)
+        {
+            f.Key.SetValue(null, f.Value);
         }
         Scenes.Register();
         Engine.Load(Scenes.Splash);

@@ -121,7 +121,7 @@ public class Level1 : MonoBehaviour
 
 
         }
-        if (PlayerPrefs.GetInt("level") == 1)
+        if (PlayerPrefs.GetInt("level") == 3)
         {
             if (Info.gameObject.tag == "completePoint")
             {

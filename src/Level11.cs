@@ -72,6 +72,7 @@ public class Level11 : MonoBehaviour
             GetComponent<DroneMovement>().enabled = true;
             FinalPoint.SetActive(true);
             Target = GameObject.Find("FinalPos");
+            isCompleteObject = true;
            
             // Level 27 starts with the swap done: both bombs are hidden and the carried bomb is
             // shown.

@@ -116,6 +116,12 @@ public class Level5 : MonoBehaviour
                 StartCoroutine(AfterComplete());
             }
         }
+        // Stage 15 ends at the final point.
+        if (info.gameObject.tag == "completePoint" && isCompleteObject && !iscompleted)
+        {
+            StartCoroutine(GameHandler._gameHandler.LevelComplete());
+            iscompleted = true;
+        }
         if (info.gameObject.name == "Objective_")
         {
             print("Ojkay");

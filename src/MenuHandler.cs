@@ -148,11 +148,11 @@ public class MenuHandler : MonoBehaviour
 
         // Opens every level up to and including the stored one. The current level gets sprite 1
         // and all earlier ones sprite 0.
-        for (int i = 0; i <= PlayerPrefs.GetInt("LevelUnlock"); i++)
+        for (int i = 0; i <= Mathf.Min(levelUnlocks, level_btn.Length - 1); i++)
         {
             level_btn[i].interactable = true;
             level_btn[i].GetComponent<Image>().sprite = levelBtnSprite[0];
-            level_btn[PlayerPrefs.GetInt("LevelUnlock")].GetComponent<Image>().sprite = levelBtnSprite[1];
+            level_btn[Mathf.Min(levelUnlocks, level_btn.Length - 1)].GetComponent<Image>().sprite = levelBtnSprite[1];
             lockLevel[i].SetActive(false);
         }
 
@@ -351,7 +351,10 @@ public class MenuHandler : MonoBehaviour
             PlayerPrefs.SetInt("LevelUnlock", PlayerPrefs.GetInt("LevelUnlock") + 1);
 
             // Reads the stored value after the increment, so it addresses one level further on.
-            NotLock.GetComponent<RectTransform>().position = level_btn[PlayerPrefs.GetInt("LevelUnlock") + 1].GetComponent<RectTransform>().position;
+            if (PlayerPrefs.GetInt("LevelUnlock") < 29)
+                NotLock.GetComponent<RectTransform>().position = level_btn[PlayerPrefs.GetInt("LevelUnlock") + 1].GetComponent<RectTransform>().position;
+            else
+                NotLock.SetActive(false);
 
             for (int i = 0; i <= PlayerPrefs.GetInt("LevelUnlock"); i++)
             {
