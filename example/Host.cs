@@ -199,7 +199,8 @@ public class Host
         Frames(1);
     }
 
-    /// <summary>One finger across the screen: down, moved, lifted, a frame each.</summary>
+    /// <summary>One finger across the screen: down, moved, lifted, a frame each, then a frame with
+    /// no finger.</summary>
     void Swipe(string direction)
     {
         if (direction != "left" && direction != "right")
@@ -215,6 +216,7 @@ public class Host
             Input.SetTouch(new Touch { phase = phases[i], position = new Vector2(xs[i], Screen.height / 2) });
             Frames(1);
         }
+        Frames(1);
     }
 
     static GameObject Player()

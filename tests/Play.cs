@@ -8,10 +8,12 @@ using Xunit;
 /// <summary>Starts runs through the example's host and reads the game's state.</summary>
 static class Play
 {
-    /// <summary>A new run, past the splash, on the menu; prefs are set as a saved game would hold them.</summary>
-    public static Host Menu(Dictionary<string, int> saved = null)
+    /// <summary>A new run, past the splash, on the menu; prefs are set as a saved game would hold them,
+    /// and setup runs before the first scene starts.</summary>
+    public static Host Menu(Dictionary<string, int> saved = null, System.Action setup = null)
     {
         Host host = new Host();
+        if (setup != null) setup();
         if (saved != null)
         {
             foreach (var p in saved) PlayerPrefs.SetInt(p.Key, p.Value);
