@@ -333,7 +333,7 @@ public static class Scenes
             case 0:
                 given["Target"] = Solid("Objective_", env, "Untagged", at + step);
                 given["Finalpoint"] = final;
-                Make("Target (1)", env);
+                Make("Target (1)", env).transform.position = at + step * 4;
                 Solid("TargetBox", env, "Untagged", at + step * 2);
                 Solid("listen", env, "listen", at + step * 3);
                 break;
@@ -363,7 +363,9 @@ public static class Scenes
                 Make("lighting (1)", env);
                 break;
             case 6:
-                given["Target"] = Make("Target", env, true, "target");
+                GameObject target = Make("Target", env, true, "target");
+                target.transform.position = at + step * 4;
+                given["Target"] = target;
                 given["targetBox"] = Solid("TargetBox", env, "Untagged", at + step);
                 Solid("listen_two", env, "listen_two", at + step * 2);
                 Solid("portelButton", env, "portelButton", at + step * 3);
@@ -386,17 +388,17 @@ public static class Scenes
                 break;
             case 10:
                 given["supportCam"] = With<Camera>("supportCam", env).gameObject;
-                Solid("videoMake", env, "videoMake", at + step);
+                given["TargetBox"] = Solid("videoMake", env, "videoMake", at + step);
                 Guard(env, at + step * 2);
                 break;
             case 11:
                 given["supportCam"] = With<Camera>("supportCam", env).gameObject;
-                Solid("videomaker_two", env, "videomaker_two", at + step);
+                given["TargetBox"] = Solid("videomaker_two", env, "videomaker_two", at + step);
                 Guard(env, at + step * 2);
                 break;
             case 12:
                 given["supportCam"] = With<Camera>("supportCam", env).gameObject;
-                Solid("videomaker_three", env, "videomaker_three", at + step);
+                given["TargetBox"] = Solid("videomaker_three", env, "videomaker_three", at + step);
                 Guard(env, at + step * 2);
                 break;
             case 13:

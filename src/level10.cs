@@ -55,6 +55,7 @@ public class level10 : MonoBehaviour
             GameHandler.isAdsReady = true;
             FinalPoint.SetActive(true);
             Target = FinalPoint;
+            isCompleteObject = true;
         }
         
     }
