@@ -387,18 +387,11 @@ public static class Scenes
                 given["DummyBomb"] = Solid("BombDumy", env, "bomb_two_dummy", at + step * 2);
                 break;
             case 10:
-                given["supportCam"] = With<Camera>("supportCam", env).gameObject;
-                given["TargetBox"] = Solid("videoMake", env, "videoMake", at + step);
-                Guard(env, at + step * 2);
-                break;
             case 11:
-                given["supportCam"] = With<Camera>("supportCam", env).gameObject;
-                given["TargetBox"] = Solid("videomaker_two", env, "videomaker_two", at + step);
-                Guard(env, at + step * 2);
-                break;
             case 12:
+                string zone = new[] { "videoMake", "videomaker_two", "videomaker_three" }[e - 10];
                 given["supportCam"] = With<Camera>("supportCam", env).gameObject;
-                given["TargetBox"] = Solid("videomaker_three", env, "videomaker_three", at + step);
+                given["TargetBox"] = Solid(zone, env, zone, at + step);
                 Guard(env, at + step * 2);
                 break;
             case 13:

@@ -55,15 +55,30 @@ public class MissionTests
         Play.NoErrors();
     }
 
+    /// <summary>A first stage that ends at the objective, on the environment's first visit.</summary>
+    static void ObjectiveStage(int level, string contact)
+    {
+        Host host = Stage(level, true);
+        Aims("Objective_");
+        host.Run(contact + " Objective_" + (contact == "stay" ? " 0.1" : ""));
+        Done(host);
+    }
+
+    /// <summary>A last stage that starts with the task done and ends at the exit.</summary>
+    static void ExitStage(int level, string contact = "enter")
+    {
+        Host host = Stage(level);
+        Aims("FinalPos");
+        host.Run(contact + " FinalPos" + (contact == "stay" ? " 0.1" : ""));
+        Done(host);
+    }
+
     [Fact]
     public void Level1ObjectiveListeningAndExit()
     {
-        Host host = Stage(1, true);
-        Aims("Objective_");
-        host.Run("enter Objective_");
-        Done(host);
+        ObjectiveStage(1, "enter");
 
-        host = Stage(2);
+        Host host = Stage(2);
         Aims("Target (1)");
         host.Run("enter listen");
         Assert.Equal(RigidbodyConstraints.FreezeAll, Host.Drone.GetComponent<Rigidbody>().constraints);
@@ -90,32 +105,23 @@ public class MissionTests
     [Fact]
     public void Level2ObjectiveBriefcaseAndExit()
     {
-        Host host = Stage(4, true);
-        Aims("Objective_");
-        host.Run("enter Objective_");
-        Done(host);
+        ObjectiveStage(4, "enter");
 
-        host = Stage(5);
+        Host host = Stage(5);
         Aims("brifcase");
         host.Run("enter brifcase");
         Aims("FinalPos");
         Done(host);
 
-        host = Stage(6);
-        Aims("FinalPos");
-        host.Run("enter FinalPos");
-        Done(host);
+        ExitStage(6);
     }
 
     [Fact]
     public void Level3ObjectiveBombAndExit()
     {
-        Host host = Stage(7, true);
-        Aims("Objective_");
-        host.Run("enter Objective_");
-        Done(host);
+        ObjectiveStage(7, "enter");
 
-        host = Stage(8);
+        Host host = Stage(8);
         Aims("BombDumy");
         host.Run("enter BombDumy");
         host.Run("stay BombDumy 3");
@@ -128,40 +134,28 @@ public class MissionTests
         Aims("FinalPos");
         Done(host);
 
-        host = Stage(9);
-        Aims("FinalPos");
-        host.Run("enter FinalPos");
-        Done(host);
+        ExitStage(9);
     }
 
     [Fact]
     public void Level4ObjectiveVirusCaseAndExit()
     {
-        Host host = Stage(10, true);
-        Aims("Objective_");
-        host.Run("enter Objective_");
-        Done(host);
+        ObjectiveStage(10, "enter");
 
-        host = Stage(11);
+        Host host = Stage(11);
         Aims("rocket_case");
         host.Run("enter rocket_case");
         Done(host);
 
-        host = Stage(12);
-        Aims("FinalPos");
-        host.Run("enter FinalPos");
-        Done(host);
+        ExitStage(12);
     }
 
     [Fact]
     public void Level5ObjectivePoisonSceneAndExit()
     {
-        Host host = Stage(13, true);
-        Aims("Objective_");
-        host.Run("stay Objective_ 0.1");
-        Done(host);
+        ObjectiveStage(13, "stay");
 
-        host = Stage(14);
+        Host host = Stage(14);
         Aims("Water_Cooler");
         host.Run("stay Water_Cooler 2");
         host.Run("exit Water_Cooler");
@@ -172,21 +166,15 @@ public class MissionTests
         NotDone();
         Done(host, 4);
 
-        host = Stage(15);
-        Aims("FinalPos");
-        host.Run("stay FinalPos 0.1");
-        Done(host);
+        ExitStage(15, "stay");
     }
 
     [Fact]
     public void Level6ObjectivePipesFinalViewAndExit()
     {
-        Host host = Stage(16, true);
-        Aims("Objective_");
-        host.Run("stay Objective_ 0.1");
-        Done(host);
+        ObjectiveStage(16, "stay");
 
-        host = Stage(17);
+        Host host = Stage(17);
         Aims("handle_one_");
         host.Run("stay handle_one_ 5.1");
         Assert.False(Play.Active("handle_one_"));
@@ -201,10 +189,7 @@ public class MissionTests
         NotDone();
         Done(host, 4);
 
-        host = Stage(18);
-        Aims("FinalPos");
-        host.Run("stay FinalPos 0.1");
-        Done(host);
+        ExitStage(18, "stay");
     }
 
     [Fact]
@@ -222,10 +207,7 @@ public class MissionTests
         host.Run("stay listen_two 1");
         Done(host);
 
-        host = Stage(20);
-        Aims("FinalPos");
-        host.Run("enter FinalPos");
-        Done(host);
+        ExitStage(20);
     }
 
     [Fact]
@@ -254,10 +236,7 @@ public class MissionTests
         Aims("FinalPos");
         Done(host);
 
-        host = Stage(24);
-        Aims("FinalPos");
-        host.Run("enter FinalPos");
-        Done(host);
+        ExitStage(24);
     }
 
     [Fact]
@@ -279,10 +258,7 @@ public class MissionTests
         host.Run("stay BombDumy 5.1");
         Done(host);
 
-        host = Stage(27);
-        Aims("FinalPos");
-        host.Run("enter FinalPos");
-        Done(host);
+        ExitStage(27);
     }
 
     [Theory]
