@@ -248,6 +248,9 @@ public class GameplayTests
         Assert.Equal(2, PlayerPrefs.GetInt("Level_Failed"));
         Assert.Equal(asked + 1, Admob.Instance().interstitialChecks);
         Assert.Equal(0, GameHandler.isAds_counterReady);
+        host.Run("key Escape");
+        host.Run("wait 0.9");
+        Assert.True(Play.MenuScript.LevelSelectionPanel.activeSelf);
         Play.NoErrors();
     }
 

@@ -57,8 +57,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public readonly Transform transform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -266,9 +264,6 @@ namespace UnityEngine
             position = p;
             rotation = r;
         }
-
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int i) { return children[i]; }
 
         public Vector3 position
         {

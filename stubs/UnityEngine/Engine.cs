@@ -46,8 +46,6 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action builder) { builders[name] = builder; }
 
-        public static bool HasScene(string name) { return builders.ContainsKey(name); }
-
         /// <summary>Every object of the loaded scene, for the host's look-ups (inactive ones too).</summary>
         public static IEnumerable<GameObject> SceneObjects { get { return objects.FindAll(o => !o.destroyed); } }
 
@@ -106,9 +104,7 @@ namespace UnityEngine
         public static void Step(float dt, Action fixedStep = null)
         {
             frame++;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
-            Time.time += Time.deltaTime;
 
             if (fixedStep != null)
             {

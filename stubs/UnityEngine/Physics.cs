@@ -44,7 +44,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
     }
 
     public class BoxCollider : Collider
@@ -59,15 +58,12 @@ namespace UnityEngine
     {
         public readonly GameObject gameObject;
         public Collision(GameObject other) { gameObject = other; }
-        public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
-        public Transform transform { get { return gameObject.transform; } }
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
         public Collider collider;
-        public float distance;
     }
 
     public static class Physics
@@ -98,7 +94,6 @@ namespace UnityEngine
                     best = t;
                     hitInfo.point = origin + d * t;
                     hitInfo.collider = box;
-                    hitInfo.distance = t;
                 }
             }
             return hitInfo.collider != null;

@@ -16,8 +16,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get; internal set; }
     }
 
     public static class Debug
@@ -25,15 +23,14 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
     }
 
-    public enum KeyCode { None, Escape, Home, Space, Return, Backspace, Menu }
+    public enum KeyCode { None, Escape, Home }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
         public TouchPhase phase;
         public Vector2 position;
-        public int fingerId;
     }
 
     /// <summary>The host feeds keys, axes, buttons, pads, touches and tilt; the scripts read them.</summary>
