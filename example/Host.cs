@@ -58,18 +58,14 @@ public class Host
     /// <summary>The drone the player flies: the active object tagged "Player".</summary>
     public static GameObject Drone { get { return GameObject.FindGameObjectWithTag("Player"); } }
 
-    public static T Find<T>() where T : Component
+    /// <summary>The first such component in the scene, on an active object if there is one.</summary>
+    public static Component Find(Type type)
     {
-        foreach (GameObject o in Engine.SceneObjects.OrderBy(o => o.activeInHierarchy ? 0 : 1))
-        {
-            T c = o.GetComponent<T>();
-            if (c != null)
-            {
-                return c;
-            }
-        }
-        return null;
+        return Engine.SceneObjects.OrderBy(o => o.activeInHierarchy ? 0 : 1)
+            .Select(o => o.GetComponent(type)).FirstOrDefault(c => c != null);
     }
+
+    public static T Find<T>() where T : Component { return (T)Find(typeof(T)); }
 
     public void Frames(int count, Action fixedStep = null)
     {
@@ -162,8 +158,7 @@ public class Host
         {
             throw new HostError("unknown method: " + target + " with " + args.Length + " argument(s)");
         }
-        Component c = Engine.SceneObjects.OrderBy(o => o.activeInHierarchy ? 0 : 1)
-            .Select(o => o.GetComponent(type)).FirstOrDefault(x => x != null);
+        Component c = Find(type);
         if (c == null)
         {
             throw new HostError("no " + type.Name + " in scene " + Engine.SceneName);
