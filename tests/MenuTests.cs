@@ -282,7 +282,7 @@ public class MenuTests
         Assert.NotEmpty(text.extras["android.intent.extra.SUBJECT"]);
 
         string path = Application.persistentDataPath + "/Bayonet/GamePromo.png";
-        System.IO.File.Delete(path);
+        if (System.IO.File.Exists(path)) System.IO.File.Delete(path);
         ShareImage share = Play.Get<ShareImage>();
         share.takeScreenShotAndShare();
         Assert.True(share.promos.activeSelf);
