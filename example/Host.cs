@@ -103,6 +103,7 @@ public class Host
                 case "key": Key(w[1]); break;
                 case "axis": Input.SetAxis(w[1], Number(w[2])); break;
                 case "button": Input.SetButton(w[1], w[2] == "1"); break;
+                case "slide": Slide(w[1], Number(w[2])); break;
                 case "joysticks": Input.SetJoystickNames(w.Length > 1 ? string.Join(" ", w.Skip(1)).Split(',') : new string[0]); break;
                 case "swipe": Swipe(w[1]); break;
                 case "enter": Contact(w[1], "OnTriggerEnter", 0); break;
@@ -123,7 +124,7 @@ public class Host
 
     static readonly Dictionary<string, int> Needs = new Dictionary<string, int>
     {
-        { "wait", 1 }, { "call", 1 }, { "key", 1 }, { "axis", 2 }, { "button", 2 }, { "swipe", 1 },
+        { "wait", 1 }, { "call", 1 }, { "key", 1 }, { "axis", 2 }, { "button", 2 }, { "slide", 2 }, { "swipe", 1 },
         { "enter", 1 }, { "exit", 1 }, { "stay", 2 }, { "touch", 2 }, { "pos", 3 },
     };
 
@@ -191,6 +192,19 @@ public class Host
             throw new HostError("unknown key: " + name);
         }
         Input.PressKey(key);
+        Frames(1);
+    }
+
+    /// <summary>A drag of the named active slider to the value, then one frame.</summary>
+    void Slide(string name, float value)
+    {
+        GameObject o = GameObject.Find(name);
+        Slider slider = o == null ? null : o.GetComponent<Slider>();
+        if (slider == null)
+        {
+            throw new HostError("no active slider named " + name);
+        }
+        slider.value = value;
         Frames(1);
     }
 
@@ -270,7 +284,8 @@ public class Host
     public static string Show()
     {
         StringBuilder s = new StringBuilder();
-        s.AppendLine("scene " + Engine.SceneName + ", time scale " + Time.timeScale.ToString("0.#######", Invariant));
+        s.AppendLine("scene " + Engine.SceneName + ", time scale " + Time.timeScale.ToString("0.#######", Invariant)
+            + ", volume " + AudioListener.volume.ToString("0.##", Invariant));
         List<GameObject> active = Engine.SceneObjects.Where(o => o.activeInHierarchy).ToList();
         MonoBehaviour handler = (MonoBehaviour)Find<GameHandler>() ?? Find<MenuHandler>();
         if (handler != null)

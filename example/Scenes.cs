@@ -381,6 +381,10 @@ public static class Scenes
                 laser.transform.position = new Vector3(0, 5, 50);
                 laser.AddComponent<LineRenderer>();
                 laser.AddComponent<Laser>();
+                // The beam's trigger: holds the emitter, so the beam's own ray passes it.
+                BoxCollider beam = Solid("laser_beam", laser.transform, "laser", laser.transform.position).GetComponent<BoxCollider>();
+                beam.center = new Vector3(10, 0, 0);
+                beam.size = new Vector3(22, 1, 1);
                 break;
             case 9:
                 given["Target"] = Solid("bomb", env, "bomb_two", at + step);

@@ -37,7 +37,10 @@ public class HazardTests
         Near(new Vector3(9, 5, 50), beam.GetPosition(1));
         Assert.Equal(70, DroneGameHandler.health_counter, 0);
         Assert.Equal("70%", Health.text);
-        host.Run("wait 2.4");
+        host.Run("stay laser_beam 0.1");
+        Assert.True(Play.Active("Angry_face(Clone)"));
+        Assert.True(DroneGameHandler._dronegameHandler.cam.activeSelf);
+        host.Run("wait 2.3");
         Assert.Equal(1, PlayerPrefs.GetInt("Level_Failed"));
         Assert.Equal("00%", Health.text);
         host.Run("wait 1");

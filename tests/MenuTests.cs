@@ -245,8 +245,7 @@ public class MenuTests
         Assert.Equal(0, MenuHandler.changeGraphicsLevel);
         Assert.True(menu.graphicsBtn[0].activeSelf && !menu.graphicsBtn[1].activeSelf);
 
-        menu.valume_handler_slider.value = 0.25f;
-        host.Run("wait 0.1");
+        host.Run("slide valume_handler_slider 0.25");
         Assert.Equal(0.25f, AudioListener.volume);
 
         string[] names = { "BUTTONS", "JOYSTICKS", "TILT", "GAMEPAD" };
