@@ -171,8 +171,11 @@ public class Level11 : MonoBehaviour
                 CarryBomb.SetActive(true);
                 bomb.SetActive(false);
                 slider.SetActive(false);
-                // iscompleted is not checked here, unlike the other completion points.
-                StartCoroutine(GameHandler._gameHandler.LevelComplete());
+                if (!iscompleted)
+                {
+                    StartCoroutine(GameHandler._gameHandler.LevelComplete());
+                    iscompleted = true;
+                }
             }
         }
     }

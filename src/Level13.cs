@@ -126,12 +126,8 @@ public class Level13 : MonoBehaviour
                 print("stop listing.....");
                 ConversationCamera.SetActive(false);
                 slider.SetActive(false);
-                
-                if (!iscompleted)
-                {
-                    StartCoroutine(GameHandler._gameHandler.LevelComplete());
-                    iscompleted = true;
-                }
+                GameHandler.isDroneStop = false;
+                GameHandler._gameHandler.Pause_btn.SetActive(true);
                 // Destroying the trigger stops further Stay calls, so this block runs once;
                 // OnTriggerExit may not fire for a destroyed collider, which is why the UI is
                 // reset here too.

@@ -109,12 +109,9 @@ public class Level14 : MonoBehaviour
                 ConversationCamera.SetActive(false);
                 slider.SetActive(false);
                 GameHandler.isAdsReady = true;
-                if (!iscompleted)
-                {
-                    StartCoroutine(GameHandler._gameHandler.LevelComplete());
-                    iscompleted = true;
-                }
-                // Destroying the trigger ends Stay calls, so this completion block runs only once.
+                GameHandler._gameHandler.Pause_btn.SetActive(true);
+                // Destroying the trigger ends Stay calls, and OnTriggerExit may not fire for it, so
+                // this block runs only once and shows the pause button itself.
                 Destroy(info.gameObject);
             }
         }

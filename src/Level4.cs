@@ -108,9 +108,8 @@ public class Level4 : MonoBehaviour
         {
             GameHandler.isDroneStop = true;
             CarryCase.SetActive(false);
-            // Level 4 is not one of the stages set up in Start, so this branch only runs if the
-            // script is used at that level.
-            if (PlayerPrefs.GetInt("level") == 4)
+            // Stage 12 delivers the carried case.
+            if (PlayerPrefs.GetInt("level") == 12)
             {
                 Case.SetActive(true);
             }

@@ -41,6 +41,8 @@ public class Level5 : MonoBehaviour
             }
      
             Target = GameObject.Find("Objective_");
+            // The cooler is stage 14's task, so its trigger is off until then.
+            GameObject.Find("Water_Cooler").GetComponent<BoxCollider>().enabled = false;
         }
         else
         if (PlayerPrefs.GetInt("level") == 14)

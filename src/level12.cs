@@ -138,16 +138,10 @@ public class level12 : MonoBehaviour
 
                 ConversationCamera.SetActive(false);
                 slider.SetActive(false);
-                if (isCompleteObject == true)
-                {
-                    if (!iscompleted)
-                    {
-                        StartCoroutine(GameHandler._gameHandler.LevelComplete());
-                        iscompleted = true;
-                    }
-                }
-                // Destroyed last, once every cleanup step has run, so this completion happens only
-                // once.
+                GameHandler.isDroneStop = false;
+                GameHandler._gameHandler.Pause_btn.SetActive(true);
+                // Destroyed last, once every cleanup step has run, so this block runs only once; no
+                // exit follows a destroyed trigger, so the stop flag and pause button are reset here.
                 Destroy(info.gameObject);
             }
         }

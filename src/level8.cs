@@ -26,9 +26,6 @@ public class Level8 : MonoBehaviour {
         // Drones and Position.
         Drones[Drone_int].transform.position = Position[1].transform.position;
         Drones[Drone_int].transform.rotation = Position[1].transform.rotation;
-        // This starts the intro tour on every stage, so on the first play of stage 19 a second
-        // tour runs alongside the one started below.
-        StartCoroutine("FirstCameraHandler");
 
         if (PlayerPrefs.GetInt("level") == 19) {
             // The "Level8_Scene" key is written once, so the intro tour runs only on the first
@@ -63,9 +60,9 @@ public class Level8 : MonoBehaviour {
     }
 
     private void OnTriggerEnter(Collider info) {
-        // Only completes when the saved level is 8, and the iscompleted flag keeps LevelComplete
+        // Only completes on stage 20, the exit stage, and the iscompleted flag keeps LevelComplete
         // from starting twice.
-        if (info.gameObject.tag == "completePoint" && PlayerPrefs.GetInt("level") == 8) {
+        if (info.gameObject.tag == "completePoint" && PlayerPrefs.GetInt("level") == 20) {
             if (!iscompleted) {
                 StartCoroutine(GameHandler._gameHandler.LevelComplete());
                 iscompleted = true;

@@ -153,9 +153,15 @@ public class MissionTests
     [Fact]
     public void Level5ObjectivePoisonSceneAndExit()
     {
+        // The cooler is no task before stage 14.
+        Host host = Stage(13);
+        host.Run("stay Water_Cooler 5.1");
+        host.Run("wait 18.5");
+        Assert.Equal(0, Bar("poisonSlider").value);
+        NotDone();
         ObjectiveStage(13, "stay");
 
-        Host host = Stage(14);
+        host = Stage(14);
         Aims("Water_Cooler");
         host.Run("stay Water_Cooler 2");
         host.Run("exit Water_Cooler");
@@ -277,7 +283,13 @@ public class MissionTests
         host.Run("stay " + zone + " 19.9");
         NotDone();
         host.Run("stay " + zone + " 1");
+        // Filled: the drone flies on to the exit, with its pause button back and hazards on again.
         Aims("FinalPos");
+        NotDone();
+        Assert.True(Play.Game.Pause_btn.activeSelf);
+        Assert.False(GameHandler.isDroneStop);
+        Assert.True(Host.Drone.GetComponent<DroneMovement>().enabled);
+        host.Run("enter FinalPos");
         Done(host);
     }
 
