@@ -199,11 +199,15 @@ public class DroneGameHandler : MonoBehaviour
             }
 
 
-            // Laser contact only shows the face and camera; damage comes from OnLaster.
+            // Laser contact only shows the face and camera; damage comes from OnLaster. The face is
+            // made once, while the guard camera is still off.
             if (info.gameObject.tag == "laser")
             {
-                var temo = Instantiate(Angry_face, info.transform.position + new Vector3(0,1,0), info.transform.rotation);
-                temo.transform.LookAt(gameObject.transform);
+                if (!cam.activeSelf)
+                {
+                    var temo = Instantiate(Angry_face, info.transform.position + new Vector3(0,1,0), info.transform.rotation);
+                    temo.transform.LookAt(gameObject.transform);
+                }
 
                 islookGuard = true;
                 cam.SetActive(true);

@@ -305,8 +305,9 @@ public class GameHandler : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Home))
         {
             // Pause and resume only work once the player has closed the information panel
-            // (islevelStart), and never while the failed or IAP panels are up.
-            if (!PausePanel.activeInHierarchy && islevelStart && !Levelfaildpanel.activeInHierarchy && !IAPPanel.activeInHierarchy)
+            // (islevelStart), and never while the failed or IAP panels are up; once the mission has
+            // ended (istimer), it no longer pauses.
+            if (!PausePanel.activeInHierarchy && islevelStart && !istimer && !Levelfaildpanel.activeInHierarchy && !IAPPanel.activeInHierarchy)
             {
                 _pause();
 
@@ -1620,13 +1621,14 @@ public class GameHandler : MonoBehaviour
 
 
     /// <summary>
-    /// Each entry overwrites isGamepadConnected, so the result depends only on the last name in the
-    /// list. An empty array leaves it unchanged.
+    /// isGamepadConnected is true when any name in the list is not empty; empty names are free
+    /// slots.
     /// </summary>
     void Configuration_gamePad()
     {
         //If controller connected 
         string[] names = Input.GetJoystickNames();
+        isGamepadConnected = false;
         for (int x = 0; x < names.Length; x++)
         {
             if (!string.IsNullOrEmpty(Input.GetJoystickNames()[x]))
@@ -1655,10 +1657,6 @@ public class GameHandler : MonoBehaviour
 
                
 
-            }
-            else
-            {
-                isGamepadConnected = false;
             }
         }
     }

@@ -46,9 +46,8 @@ public class Laser : MonoBehaviour
         }
         else
         {
-            // With nothing hit, the end point is the forward direction scaled by 5000 and is not
-            // offset by this object's position.
-            lr.SetPosition(1, transform.forward * 5000);
+            // With nothing hit, the beam ends 5000 units ahead of this object.
+            lr.SetPosition(1, transform.position + transform.forward * 5000);
         }
 
     }

@@ -792,8 +792,8 @@ public class MenuHandler : MonoBehaviour
     {
 
         string[] names = Input.GetJoystickNames();
-        // An empty name means an unplugged slot. The flag shows whichever slot is checked last, so
-        // a trailing empty slot clears it.
+        // An empty name means an unplugged slot; the flag is set when any slot holds a pad.
+        isGamepadConnected = false;
         for (int x = 0; x < names.Length; x++)
         {
             if (!string.IsNullOrEmpty(Input.GetJoystickNames()[x]))
@@ -810,10 +810,6 @@ public class MenuHandler : MonoBehaviour
                 {
                     print(" Wireless Controller connected ");
                 }
-            }
-            else
-            {
-                isGamepadConnected = false;
             }
         }
     }

@@ -25,6 +25,7 @@ public class ShareImage : MonoBehaviour {
         promos.SetActive(false);
 
         byte[] imageBytes = screenImage.EncodeToPNG();
+        Destroy(screenImage);
 
         // CreateDirectory does nothing if the folder already exists. The file name is fixed, so
         // every capture overwrites the last.

@@ -30,7 +30,7 @@ public class HazardTests
         Host host = Play.Level(23);
         LineRenderer beam = Play.Obj("Laser").GetComponent<LineRenderer>();
         Near(new Vector3(0, 5, 50), beam.GetPosition(0));
-        Near(new Vector3(5000, 0, 0), beam.GetPosition(1));
+        Near(new Vector3(5000, 5, 50), beam.GetPosition(1));
 
         host.Run("pos 10 5 50");
         host.Run("wait 1");
@@ -38,7 +38,7 @@ public class HazardTests
         Assert.Equal(70, DroneGameHandler.health_counter, 0);
         Assert.Equal("70%", Health.text);
         host.Run("stay laser_beam 0.1");
-        Assert.True(Play.Active("Angry_face(Clone)"));
+        Assert.Single(Engine.SceneObjects, o => o.name == "Angry_face(Clone)" && o.activeInHierarchy);
         Assert.True(DroneGameHandler._dronegameHandler.cam.activeSelf);
         host.Run("wait 2.3");
         Assert.Equal(1, PlayerPrefs.GetInt("Level_Failed"));

@@ -211,7 +211,10 @@ namespace UnityEngine
             if (go == null)
             {
                 o.destroyed = true;
-                ((Component)o).gameObject.components.Remove((Component)o);
+                if (o is Component)
+                {
+                    ((Component)o).gameObject.components.Remove((Component)o);
+                }
                 return;
             }
             foreach (Transform child in go.transform.children.ToArray())
