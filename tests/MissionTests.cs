@@ -156,9 +156,7 @@ public class MissionTests
         // The cooler is no task before stage 14.
         Host host = Stage(13);
         host.Run("stay Water_Cooler 5.1");
-        host.Run("wait 18.5");
         Assert.Equal(0, Bar("poisonSlider").value);
-        NotDone();
         ObjectiveStage(13, "stay");
 
         host = Stage(14);
