@@ -56,10 +56,8 @@ public class Level11 : MonoBehaviour
             Target = GameObject.Find("BombDumy");
 
 
-            // The local named gameObject hides the component's own gameObject property inside this
-            // block.
-            GameObject gameObject = GameObject.FindGameObjectWithTag("bomb_two");
-            gameObject.SetActive(false);
+            GameObject bombTwo = GameObject.FindGameObjectWithTag("bomb_two");
+            bombTwo.SetActive(false);
 
             bomb.SetActive(true);
             CarryBomb.SetActive(false);
@@ -76,10 +74,10 @@ public class Level11 : MonoBehaviour
            
             // Level 27 starts with the swap done: both bombs are hidden and the carried bomb is
             // shown.
-            GameObject gameObject = GameObject.FindGameObjectWithTag("bomb_two");
-            gameObject.SetActive(false);
+            GameObject bombTwo = GameObject.FindGameObjectWithTag("bomb_two");
+            bombTwo.SetActive(false);
             DummyBomb.SetActive(false);
-            gameObject.SetActive(false);
+            bombTwo.SetActive(false);
             bomb.SetActive(false);
             CarryBomb.SetActive(true);
             FinalPoint.SetActive(true);
